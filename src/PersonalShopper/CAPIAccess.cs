@@ -82,12 +82,13 @@ namespace Symbol.Cradle.PersonalShopper
         /// Field order and the ByValTStr sizes must match the native layout exactly, because the
         /// struct is copied field by field across the call.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         internal struct CradleDeviceInfo
         {
             internal StructInfo structInfo;
             /// <summary>
-            /// Fixed 16-character inline buffer; with no CharSet given, strings marshal as ANSI,
-            /// one byte per character.
+            /// Fixed 16-character inline buffer; with CharSet.Unicode, strings marshal as UTF-16,
+            /// two bytes per character.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
             internal String szSerialNumber;

@@ -1,6 +1,5 @@
 #region Using Directives
 using System ;
-using Symbol.Application ;
 using Symbol;
 using System.Runtime.InteropServices;
 #endregion
