@@ -47,10 +47,10 @@ namespace Symbol.Cradle.PersonalShopper
         private static extern uint Cradle_GetCradleInfo(nint lphCradleInstance, ref CradleDeviceInfo lpCradleDeviceInfo);
 
         [DllImport("CradleAPI32.dll", SetLastError = true)]
-        private static extern uint Cradle_GetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleDeviceInfo);
+        private static extern uint Cradle_GetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleMatrixConfig);
 
         [DllImport("CradleAPI32.dll", SetLastError = true)]
-        private static extern uint Cradle_SetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleDeviceInfo);
+        private static extern uint Cradle_SetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleMatrixConfig);
 
         /// <summary>
         /// A C# bool marshals as a 4-byte Win32 BOOL by default, so the native side must write a
@@ -194,19 +194,19 @@ namespace Symbol.Cradle.PersonalShopper
         /// <summary>
         /// CAPI function Cradle_GetCradleConfig
         /// </summary>
-        internal static uint GetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleDeviceInfo)
+        internal static uint GetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleMatrixConfig)
         {
-            return Cradle_GetCradleConfig(lphCradleInstance, ref lpCradleDeviceInfo);
+            return Cradle_GetCradleConfig(lphCradleInstance, ref lpCradleMatrixConfig);
         }
 
         /// <summary>
         /// CAPI function Cradle_SetCradleConfig
         /// </summary>
-        internal static uint SetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleDeviceInfo)
+        internal static uint SetCradleConfig(nint lphCradleInstance, ref CradleMatrixConfig lpCradleMatrixConfig)
         {
             // The struct is passed by ref, so the native side may update it, including the header,
             // during the call.
-            return Cradle_SetCradleConfig(lphCradleInstance, ref lpCradleDeviceInfo);
+            return Cradle_SetCradleConfig(lphCradleInstance, ref lpCradleMatrixConfig);
         }
 
         /// <summary>
